@@ -40,8 +40,8 @@ public class Pickaxe : MonoBehaviour
                 transform.position += speed*Time.deltaTime*(direccionChar.normalized);               
             }
             else{
-                // Outbound flight uses local x, so the spawn rotation decides the world direction.
-                transform.Translate(speed*Time.deltaTime,0,0);                
+                // Outbound flight uses world x, so direct alone decides the world direction.
+                transform.Translate(speed*Time.deltaTime,0,0,Space.World);                
             }
         }
         else if(!direct)
@@ -50,7 +50,7 @@ public class Pickaxe : MonoBehaviour
                 transform.position += speed*Time.deltaTime*(direccionChar.normalized);               
             }
             else{
-                transform.Translate(-speed*Time.deltaTime,0,0);                
+                transform.Translate(-speed*Time.deltaTime,0,0,Space.World);                
             }         
         }
     }

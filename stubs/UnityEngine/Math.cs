@@ -72,6 +72,8 @@ namespace UnityEngine
         }
     }
 
+    public enum Space { World, Self }
+
     public static class Mathf
     {
         public static float Abs(float f) => Math.Abs(f);

@@ -181,8 +181,9 @@ namespace UnityEngine
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
 
-        /// <summary>Moves along the local axes (Unity's default, Space.Self).</summary>
-        public void Translate(float x, float y, float z) => position += rotation * new Vector3(x, y, z);
+        /// <summary>Moves along the local axes unless told Space.World (Unity's default, Space.Self).</summary>
+        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) =>
+            position += relativeTo == Space.World ? new Vector3(x, y, z) : rotation * new Vector3(x, y, z);
         public void Rotate(float x, float y, float z) => localRotation = localRotation * Quaternion.Euler(x, y, z);
     }
 
