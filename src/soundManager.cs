@@ -22,6 +22,7 @@ public class soundManager : MonoBehaviour
             s.audioSource = gameObject.AddComponent<AudioSource>();
 
             s.audioSource.name = s.name;
+            s.audioSource.clip = s.clip;
             s.audioSource.volume = s.volumen;
             s.audioSource.pitch = s.pitch;
             s.audioSource.playOnAwake = s.playOnAwake;
