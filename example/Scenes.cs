@@ -11,7 +11,7 @@ public static class Scenes
 {
     public static PJ miner;
     public static GameObject panel;
-    static Image cooldown;
+    public static Image cooldown;
 
     public static void Build(int index)
     {
