@@ -348,7 +348,7 @@ public class GameTests
     }
 
     [Fact]
-    public void The_pickaxe_hurts_a_mole_only_above_ground()
+    public void The_pickaxe_hurts_a_mole_only_above_ground_and_it_goes_at_zero_life()
     {
         Topo mole = Mole(false);
         Place(mole.transform.position.x - 2.5f);
@@ -358,11 +358,16 @@ public class GameTests
         Frames(2, "j");
         Frames(20);
         Assert.Equal(5, mole.life);
-        mole.inGround = false;
-        Frames(10);
-        Frames(2, "j");
-        Frames(20);
-        Assert.Equal(3, mole.life);
+        foreach (int life in new[] { 3, 1, -1 })
+        {
+            mole.inGround = false;
+            Frames(10);
+            Frames(2, "j");
+            Frames(20);
+            Assert.Equal(life, mole.life);
+        }
+        Frames(1);
+        Assert.False(mole);
     }
 
     static PJ Miner => Scenes.miner;

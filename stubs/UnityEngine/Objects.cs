@@ -69,7 +69,7 @@ namespace UnityEngine
         {
             for (; t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                    if (f.IsPublic || f.IsDefined(typeof(SerializeField)))
                         yield return f;
         }
     }
