@@ -25,7 +25,6 @@ namespace UnityEngine
         public static void Load(int i)
         {
             foreach (GameObject g in objects.ToList()) Kill(g);
-            objects.Clear();
             animationEvents.Clear();
             sceneIndex = i;
             building = true;
