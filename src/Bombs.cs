@@ -41,8 +41,8 @@ public class Bombs : MonoBehaviour
             {
                 Rigidbody2D rb = col.GetComponent<Rigidbody2D>();
                 aux = col.GetComponent<PJ>();
-                // hitPJ limits damage to the first collider processed, once per bomb.
-                if (hitPJ == false)
+                // hitPJ limits damage to the player, once per bomb.
+                if (hitPJ == false && aux != null)
                 {
                     hitPJ = true;
                     aux.takeDamage();

@@ -82,11 +82,11 @@ public class Pickaxe : MonoBehaviour
         if (other.gameObject.layer == 11)
         {
             Enemy enemy = other.gameObject.GetComponent<Enemy>();
-            // An enemy hit bounces the pickaxe back but leaves unicoGiro set, so it keeps flying
-            // straight in the opposite direction until the next hit or pickup.
+            // An enemy hit turns the pickaxe back toward the player, as a wall hit does.
             enemy.life = enemy.life - 2;
             direct = !direct;
             choqueAntes = true;
+            unicoGiro = false;
 
             enemy.animator.SetTrigger("isDamaged");
             enemy.animator.SetBool("isWalking", false);
@@ -104,6 +104,7 @@ public class Pickaxe : MonoBehaviour
             }
             direct = !direct;
             choqueAntes = true;
+            unicoGiro = false;
         }
 
         //si el pickaxe esta a una cierta distancia del personaje y ya choco

@@ -15,6 +15,10 @@ public class RatChat : MonoBehaviour
     /// Set on the first visit with fewer than 20 coins and never reset.
     /// </summary>
     bool firstContact;
+    /// <summary>
+    /// Set once the upgrade text was given.
+    /// </summary>
+    bool thirdContact;
 
     private void OnTriggerEnter2D(Collider2D other)
     {
@@ -23,19 +27,22 @@ public class RatChat : MonoBehaviour
             Panel.SetActive(true);
 
             // 20 coins is the threshold. The first visit below it gives the intro, later visits
-            // below it give the reminder, and 20 or more gives the upgrade text.
-            if (GameManager.Instance.coinsCollected < 20 && firstContact == false)
+            // below it give the reminder, and 20 or more gives the upgrade text. The miner may pay
+            // before this runs, so a hammer unlocked before its text was given counts as paid.
+            bool paid = other.GetComponentInChildren<Hammer>().active && !thirdContact;
+            if (GameManager.Instance.coinsCollected < 20 && !paid && firstContact == false)
             {
                 dialogText.text = textFirstContact;
                 firstContact = true;
             }
-            else if (GameManager.Instance.coinsCollected < 20 && firstContact == true)
+            else if (GameManager.Instance.coinsCollected < 20 && !paid && firstContact == true)
             {
                 dialogText.text = textSecondContact;
             }
-            else if (GameManager.Instance.coinsCollected >= 20)
+            else if (GameManager.Instance.coinsCollected >= 20 || paid)
             {
                 dialogText.text = textThirdContact;
+                thirdContact = true;
             }
 
         }

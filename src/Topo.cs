@@ -72,9 +72,9 @@ public class Topo : MonoBehaviour
         }
         else
         {
-            // Flips 180° when nothing is seen ahead, so the mole turns to face a target that is
-            // behind it.
-            if (!hit2)
+            // Flips 180° when nothing is seen ahead and the target is behind, so the mole turns to
+            // face it.
+            if (!hit2 && Vector3.Dot(direction, transform.right) < 0)
                 transform.eulerAngles += new Vector3(0, 180, 0);
 
             // The cooldown resets to 5 s for bombers and 2 s for rock throwers; here only the

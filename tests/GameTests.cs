@@ -183,7 +183,12 @@ public class GameTests
         Frames(25);
         Assert.Equal(x, enemy.transform.position.x);
         Assert.Equal(2, Miner.lifetime);
-        Frames(2, "j");
+        // Thrown from a jump at the enemy further off, it comes back to the miner in the air.
+        enemy.transform.position = new Vector3(30.5f, 0, 0);
+        Frames(2, "space", "j");
+        Frames(30);
+        Assert.True(Miner.ammo);
+        Assert.Equal(5, Find<Wall>().wallLife);
         Frames(30);
         Frames(2, "j");
         Frames(30);
@@ -203,11 +208,21 @@ public class GameTests
         Assert.False(mole.inGround);
         Assert.True(Miner.lifetime < 3);
         Assert.Contains("Sound: takeDamage", output.ToString());
+        // A miner in range above its sight line, on the pillar, is faced and not turned from.
+        Miner.lifetime = 3;
+        mole.transform.position = new Vector3(34, 0, 0);
+        Place(31.15f, 1.2f);
+        Frames(5);
+        Assert.Equal(180, mole.transform.eulerAngles.y, 1);
+        Frames(1);
+        Assert.Equal(180, mole.transform.eulerAngles.y, 1);
     }
 
     [Fact]
     public void The_bomber_throws_a_bomb_that_hurts_the_miner_once_and_pushes_him()
     {
+        // The floor's layer listed too: its collider comes before the miner's.
+        Find<bombThrow>().bomb.GetComponent<Bombs>().layers = (1 << 6) | (1 << 12);
         Place(43);
         Frames(5);
         Assert.Single(All<Bombs>());
@@ -265,8 +280,14 @@ public class GameTests
         Place(3);
         Frames(2);
         Assert.StartsWith("Todavia no pudiste", Hint);
+        // The miner's trigger may run before the rat's and pay first.
+        GameManager.Instance.coinsCollected = 20;
+        Collider2D rat = Find<RatChat>().GetComponent<Collider2D>();
+        Miner.gameObject.SendMessage("OnTriggerEnter2D", rat);
+        rat.gameObject.SendMessage("OnTriggerEnter2D", Miner.GetComponent<Collider2D>());
+        Assert.StartsWith("Perfecto!", Hint);
         GameManager.Instance.coinsCollected = 40;
-        foreach (int coins in new[] { 20, 20 })
+        foreach (int coins in new[] { 40, 40 })
         {
             Place(1);
             Frames(2);
