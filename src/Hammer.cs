@@ -87,7 +87,6 @@ public class Hammer : MonoBehaviour
     {
         if (personaje.isJumping)
         {
-            HammerTime ht = hammer.gameObject.GetComponent<HammerTime>();
             // Air and ground swings differ only in spawn point.
             Instantiate(hammer, AirHammer.position, hammer.transform.rotation);
         }

@@ -28,7 +28,7 @@ public class PickaxeThrow : MonoBehaviour
     public void pickaxeThrow(){
         PJ personaje = transform.parent.gameObject.GetComponent<PJ>();
         GameObject newPick = Instantiate(pic, transform.position, pic.transform.rotation);
-        Pickaxe pj = newPick.gameObject.GetComponent<Pickaxe>();
+        Pickaxe pj = newPick.GetComponent<Pickaxe>();
         pj.posChar = GetComponentInParent<PJ>();
         // Cleared right away so another throw can't start before the spawned pickaxe returns.
         personaje.ammo = false;

@@ -46,7 +46,7 @@ public class UImanager : MonoBehaviour
     {
         // Expects at least one heart in vidas; the last one is destroyed and then dropped from the
         // list.
-        Destroy(vidas[vidas.Count - 1].gameObject);
+        Destroy(vidas[vidas.Count - 1]);
         vidas.RemoveAt(vidas.Count - 1);
 
     }

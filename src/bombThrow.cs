@@ -13,7 +13,6 @@ public class bombThrow : MonoBehaviour
     {
         GameObject instanciado = Instantiate(bomb, shotPoint.position, shotPoint.rotation);
         Rigidbody2D rb = instanciado.GetComponent<Rigidbody2D>();
-        Rock aux = instanciado.GetComponent<Rock>();
 
         // Speed is throwForce along this object's right. For example, 5.0 gives 5 units/s.
         rb.velocity = transform.right * throwForce;
