@@ -15,7 +15,7 @@ public class Bombs : MonoBehaviour
     Animator animator;
     private Rigidbody2D rb;
 
-    PJ aux;
+    PJ personaje;
 
     // Start is called before the first frame update
     void Start()
@@ -40,12 +40,12 @@ public class Bombs : MonoBehaviour
             foreach (Collider2D col in objects)
             {
                 Rigidbody2D rb = col.GetComponent<Rigidbody2D>();
-                aux = col.GetComponent<PJ>();
+                personaje = col.GetComponent<PJ>();
                 // hitPJ limits damage to the player, once per bomb.
-                if (hitPJ == false && aux != null)
+                if (hitPJ == false && personaje != null)
                 {
                     hitPJ = true;
-                    aux.takeDamage();
+                    personaje.takeDamage();
                 }
                 if (rb != null)
                 {

@@ -22,9 +22,9 @@ public class PJ : MonoBehaviour
     public bool climb, foundRat;
     public float hor;
     public bool isJumping;
-    private float currentLifeTime;
+    private float timeSinceHit;
     private bool chat;
-    private float contadorAux;
+    private float chatTimer;
 
     private string withCoinsRat = "Tengo las monedas que me dijo la rata, debería ir a ver que puede hacerle a mi pico";
     private string withCoins = "Tengo muchas monedas, me pregunto si hay algún lugar por aqui donde me sean útiles";
@@ -70,20 +70,20 @@ public class PJ : MonoBehaviour
        
         // Time since the last hit; enemy contact only hurts once this exceeds 1 second, giving a
         // short invulnerability window.
-        currentLifeTime += Time.deltaTime;
+        timeSinceHit += Time.deltaTime;
 
         if (chat) 
         {
-            contadorAux += Time.deltaTime;
+            chatTimer += Time.deltaTime;
         }
 
         // Hint panel closes 10 seconds after it opened.
-        if (chat && contadorAux > 10)
+        if (chat && chatTimer > 10)
         {
             Panel.SetActive(false);
             dialogText.text = string.Empty;
             chat = false;
-            contadorAux = 0;
+            chatTimer = 0;
         }
 
         // Input is ignored once lives reach zero, but the pickaxe animator flag below still
@@ -173,7 +173,7 @@ public class PJ : MonoBehaviour
         if (collisionInfo.gameObject.layer == 11)
         {
             // Only living enemies hurt, and only outside the 1 second window after the last hit.
-            if(collisionInfo.gameObject.GetComponent<Enemy>().life > 0 && currentLifeTime > 1 && lifetime > 0 )
+            if(collisionInfo.gameObject.GetComponent<Enemy>().life > 0 && timeSinceHit > 1 && lifetime > 0 )
             {
                 takeDamage();
             }
@@ -271,7 +271,7 @@ public class PJ : MonoBehaviour
 
         OnHit.Invoke();
 
-        currentLifeTime = 0;
+        timeSinceHit = 0;
     }
 
     /// <summary>

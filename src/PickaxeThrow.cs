@@ -28,18 +28,18 @@ public class PickaxeThrow : MonoBehaviour
     public void pickaxeThrow(){
         PJ personaje = transform.parent.gameObject.GetComponent<PJ>();
         GameObject newPick = Instantiate(pic, transform.position, pic.transform.rotation);
-        Pickaxe pj = newPick.GetComponent<Pickaxe>();
-        pj.posChar = GetComponentInParent<PJ>();
+        Pickaxe pickaxe = newPick.GetComponent<Pickaxe>();
+        pickaxe.posChar = GetComponentInParent<PJ>();
         // Cleared right away so another throw can't start before the spawned pickaxe returns.
         personaje.ammo = false;
         
         if (personaje.side)
         {
-            pj.direct = true;
+            pickaxe.direct = true;
         }
         else
         {
-            pj.direct = false;
+            pickaxe.direct = false;
         }
 
     }
